@@ -88,9 +88,7 @@ namespace UnityEngine {
             if (active == value) return;
             active = value;
             if (!activeInHierarchy) return;
-            foreach (var b in transform.Subtree().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components).OfType<MonoBehaviour>().ToList()) {
-                Host.Enable(b);
-            }
+            foreach (var b in transform.ActiveComponents().OfType<MonoBehaviour>().ToList()) Host.Enable(b);
         }
 
         public T AddComponent<T>() where T : Component, new() {
@@ -113,7 +111,7 @@ namespace UnityEngine {
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() => transform.Subtree().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components).OfType<T>().FirstOrDefault();
+        public T GetComponentInChildren<T>() => transform.ActiveComponents().OfType<T>().FirstOrDefault();
     }
 
     public class Behaviour : Component { }
@@ -165,6 +163,7 @@ namespace UnityEngine {
 
         internal bool IsChildOf(Transform parent) => this == parent || (up != null && up.IsChildOf(parent));
         internal IEnumerable<Transform> Subtree() => children.ToList().SelectMany(c => c.Subtree()).Prepend(this);
+        internal IEnumerable<Component> ActiveComponents() => Subtree().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components);
     }
 
     // The host's side of the engine: what the start and the tests call, not Unity's API.
