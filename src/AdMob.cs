@@ -42,18 +42,18 @@ public class AdMob : BaseManager<AdMob> {
 	private int rewardLoadCount = 0;
 
 	public string GetAdMobID(AdType type){
+		// On iOS the iOS units are returned, elsewhere the Android ones.
+		bool ios = Application.platform == RuntimePlatform.IPhonePlayer;
 		// Range(0, 3) returns 0, 1 or 2, so the first unit is picked about one time in three and
 		// the second about two times in three.
 		if (UnityEngine.Random.Range(0, 3) == 0) {
-			// Only the Android IDs are ever returned, whatever the platform; the iOS fields are
-			// not read here.
-			if      (type == AdType.BANNER)			return ANDROID_ADMOB_BANNER_GALRERO;
-			else if (type == AdType.INTERSTITIAL)	return ANDROID_ADMOB_INTERSTITIAL_GALRERO;
-			else if (type == AdType.REWARD)			return ANDROID_ADMOB_REWARD_GALRERO;
+			if      (type == AdType.BANNER)			return ios ? IOS_ADMOB_BANNER_GALRERO : ANDROID_ADMOB_BANNER_GALRERO;
+			else if (type == AdType.INTERSTITIAL)	return ios ? IOS_ADMOB_INTERSTITIAL_GALRERO : ANDROID_ADMOB_INTERSTITIAL_GALRERO;
+			else if (type == AdType.REWARD)			return ios ? IOS_ADMOB_REWARD_GALRERO : ANDROID_ADMOB_REWARD_GALRERO;
 		} else {
-			if      (type == AdType.BANNER)			return ANDROID_ADMOB_BANNER_FENVOVIA;
-			else if (type == AdType.INTERSTITIAL)	return ANDROID_ADMOB_INTERSTITIAL_FENVOVIA;
-			else if (type == AdType.REWARD)			return ANDROID_ADMOB_REWARD_FENVOVIA;
+			if      (type == AdType.BANNER)			return ios ? IOS_ADMOB_BANNER_FENVOVIA : ANDROID_ADMOB_BANNER_FENVOVIA;
+			else if (type == AdType.INTERSTITIAL)	return ios ? IOS_ADMOB_INTERSTITIAL_FENVOVIA : ANDROID_ADMOB_INTERSTITIAL_FENVOVIA;
+			else if (type == AdType.REWARD)			return ios ? IOS_ADMOB_REWARD_FENVOVIA : ANDROID_ADMOB_REWARD_FENVOVIA;
 		}
 		// Reached only for a type not listed above; the caller then gets an empty ad unit ID.
 		return string.Empty;

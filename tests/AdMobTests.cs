@@ -51,12 +51,18 @@ public class AdMobTests {
     }
 
     [Fact]
-    public void GetAdMobIDGivesAnAndroidUnitOfTheTypeAsked() {
+    public void GetAdMobIDGivesAUnitOfThePlatformAndTypeAsked() {
         var adMob = new GameObject("AdMob").AddComponent<AdMob>();
-        for (int i = 0; i < 20; i++) {
-            Assert.Contains(adMob.GetAdMobID(AdMob.AdType.BANNER), new[] { adMob.ANDROID_ADMOB_BANNER_GALRERO, adMob.ANDROID_ADMOB_BANNER_FENVOVIA });
-            Assert.Contains(adMob.GetAdMobID(AdMob.AdType.INTERSTITIAL), new[] { adMob.ANDROID_ADMOB_INTERSTITIAL_GALRERO, adMob.ANDROID_ADMOB_INTERSTITIAL_FENVOVIA });
-            Assert.Contains(adMob.GetAdMobID(AdMob.AdType.REWARD), new[] { adMob.ANDROID_ADMOB_REWARD_GALRERO, adMob.ANDROID_ADMOB_REWARD_FENVOVIA });
+        void Expect(AdMob.AdType type, string first, string second) {
+            for (int i = 0; i < 20; i++) Assert.Contains(adMob.GetAdMobID(type), new[] { first, second });
         }
+        Expect(AdMob.AdType.BANNER, adMob.ANDROID_ADMOB_BANNER_GALRERO, adMob.ANDROID_ADMOB_BANNER_FENVOVIA);
+        Expect(AdMob.AdType.INTERSTITIAL, adMob.ANDROID_ADMOB_INTERSTITIAL_GALRERO, adMob.ANDROID_ADMOB_INTERSTITIAL_FENVOVIA);
+        Expect(AdMob.AdType.REWARD, adMob.ANDROID_ADMOB_REWARD_GALRERO, adMob.ANDROID_ADMOB_REWARD_FENVOVIA);
+
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Expect(AdMob.AdType.BANNER, adMob.IOS_ADMOB_BANNER_GALRERO, adMob.IOS_ADMOB_BANNER_FENVOVIA);
+        Expect(AdMob.AdType.INTERSTITIAL, adMob.IOS_ADMOB_INTERSTITIAL_GALRERO, adMob.IOS_ADMOB_INTERSTITIAL_FENVOVIA);
+        Expect(AdMob.AdType.REWARD, adMob.IOS_ADMOB_REWARD_GALRERO, adMob.IOS_ADMOB_REWARD_FENVOVIA);
     }
 }

@@ -211,6 +211,7 @@ namespace UnityEngine {
             Camera.all.Clear();
             Input.mousePosition = Vector3.zero;
             AudioListener.volume = 1;
+            Application.platform = RuntimePlatform.Android;
             Physics2D.velocityThreshold = 1;
             Physics2D.baumgarteScale = 0.2f;
             Physics2D.baumgarteTOIScale = 0.75f;

@@ -49,7 +49,11 @@ namespace UnityEngine {
         }
     }
 
+    public enum RuntimePlatform { Android, IPhonePlayer }
+
     public static class Application {
+        // The device the game runs on; read-only in Unity, set here by a test.
+        public static RuntimePlatform platform = RuntimePlatform.Android;
         public static string persistentDataPath => Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "persistent")).FullName;
         public static void OpenURL(string url) => Console.WriteLine("[open] " + url);
     }
