@@ -126,10 +126,12 @@ public class MainManager : BaseManager<MainManager> {
         gameUI.SetActive(true);
         continuePopupUI.SetActive(false);
 
-        // Scroll raises the camera and enlarges its size for every piece, so each round restores
-        // the starting view.
+        // Scroll raises both cameras and enlarges their size for every piece, so each round
+        // restores the starting view.
         Camera.main.orthographicSize = 5;
         Camera.main.transform.position = new Vector3(0, 3.41f, -10);
+        renderTextureCamera.orthographicSize = 5;
+        renderTextureCamera.transform.position = new Vector3(0, 3.41f, -10);
         scoreText.gameObject.SetActive(true);
 
         state = State.GAME_WAIT;
