@@ -79,6 +79,7 @@ public class AdMob : BaseManager<AdMob> {
 
 		reward.OnAdLoaded += (object sender, EventArgs e) => {
 			print("OnAdLoaded リワード動画ロード完了");
+			rewardLoadCount = 0;
         };
         reward.OnAdClosed += (object sender, EventArgs e) => {
 			print("OnAdClosed");
@@ -110,7 +111,7 @@ public class AdMob : BaseManager<AdMob> {
 		if (inner) {
 			bannerLoadCount++;
 			// Only retries count: the eleventh consecutive retry stops the loop and resets the
-			// counter, so a later outside call starts fresh.
+			// counter, as a successful load does, so a later outside call starts fresh.
 			if (bannerLoadCount > 10) {
 				bannerLoadCount = 0;
 				return;
@@ -135,6 +136,7 @@ public class AdMob : BaseManager<AdMob> {
 		// pile up across retries.
 		bannerView.OnAdLoaded += (object sender, EventArgs e) => {
 			print("バナーロード成功");
+			bannerLoadCount = 0;
 			bannerView.Show();
 
 		};
@@ -174,6 +176,7 @@ public class AdMob : BaseManager<AdMob> {
 		// ロード完了して処理
 		rectangleView.OnAdLoaded += (object sender, EventArgs e) => {
 			print("レクタングルロード完了");
+			rectangleLoadCount = 0;
 			if (!autoShow) {
 				rectangleView.Hide();
 			}
@@ -224,6 +227,7 @@ public class AdMob : BaseManager<AdMob> {
 		// ロードが完了して処理
 		interstitialAd.OnAdLoaded += (object sender, EventArgs e) => {
 			print("インタースティシャルロード完了");
+			interstitialLoadCount = 0;
 			if(autoShow){
             	interstitialAd.Show();
 			}
