@@ -19,12 +19,22 @@ public class ContinuePopup : MonoBehaviour {
         print("ContinuePopup Start");
 
         // The handlers only set flags. Update acts on them inside the frame loop.
-        RewardBasedVideoAd.Instance.OnAdRewarded += (sender, args) => {
-            onRewardedFlag = true;
-        };
-        RewardBasedVideoAd.Instance.OnAdClosed += (sender, args) => {
-            onAdClosedFlag = true;
-        };
+        RewardBasedVideoAd.Instance.OnAdRewarded += OnAdRewarded;
+        RewardBasedVideoAd.Instance.OnAdClosed += OnAdClosed;
+    }
+
+    void OnAdRewarded (object sender, Reward args) {
+        onRewardedFlag = true;
+    }
+
+    void OnAdClosed (object sender, System.EventArgs args) {
+        onAdClosedFlag = true;
+    }
+
+    // The video instance outlives the popup, so its handlers go with the popup.
+    void OnDestroy () {
+        RewardBasedVideoAd.Instance.OnAdRewarded -= OnAdRewarded;
+        RewardBasedVideoAd.Instance.OnAdClosed -= OnAdClosed;
     }
 
     /// <summary>
