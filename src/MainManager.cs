@@ -216,6 +216,9 @@ public class MainManager : BaseManager<MainManager> {
     }
 
     public void OnBackBtn () {
+        // The round ends: a piece still falling spawns no next one, and the title takes no drop.
+        state = State.GAME_WAIT;
+        hitArea.SetActive(false);
         GameReset();
         gameUI.SetActive(false);
         titleUI.SetActive(true);

@@ -136,6 +136,7 @@ public class GameTests {
         game.Run("play");
         Assert.StartsWith("buttons: play review\n", game.Run("back"));
         Assert.Equal(0, game.main.sumoContainer.transform.childCount);
+        Assert.Equal("drop is not on screen", game.Run("drop 360 900"));
     }
 
     [Fact]
