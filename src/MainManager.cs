@@ -130,8 +130,8 @@ public class MainManager : BaseManager<MainManager> {
         // restores the starting view.
         Camera.main.orthographicSize = 5;
         Camera.main.transform.position = new Vector3(0, 3.41f, -10);
-        renderTextureCamera.orthographicSize = 5;
-        renderTextureCamera.transform.position = new Vector3(0, 3.41f, -10);
+        renderTextureCamera.orthographicSize = Camera.main.orthographicSize;
+        renderTextureCamera.transform.position = Camera.main.transform.position;
         scoreText.gameObject.SetActive(true);
 
         state = State.GAME_WAIT;
