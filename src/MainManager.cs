@@ -41,7 +41,7 @@ public class MainManager : BaseManager<MainManager> {
 
     public GameObject rotateBtn;
 
-    float heigt;
+    float height;
 
     public Camera renderTextureCamera;
     public Text heightText;
@@ -242,8 +242,8 @@ public class MainManager : BaseManager<MainManager> {
             }
         }
         topY = top;
-        heigt = top;
-        scoreText.text = heigt.ToString("N1") + "m";
+        height = top;
+        scoreText.text = height.ToString("N1") + "m";
 
         heightText.text = scoreText.text;
     }
@@ -277,8 +277,8 @@ public class MainManager : BaseManager<MainManager> {
             //player input
         }
         else if(state == State.GAME_PLAY) {
-            //check speep
-            if(AllSpeepCheck()) {
+            //check sleep
+            if(AllSleepCheck()) {
                 // Death is handled only once everything sleeps. The popup needs an unused continue
                 // and a loaded rewarded ad; otherwise the round goes to the result.
                 if(deadFlag) {
@@ -307,17 +307,17 @@ public class MainManager : BaseManager<MainManager> {
             }
         }
         else if(state == State.RESULT_WAIT) {
-            if(AllSpeepCheck()) {
+            if(AllSleepCheck()) {
                 resultUI.SetActive(true);
 
-                BaseManager<Info.Galneno.Sumo.Result>.Instance.StartScene(heigt, sumoContainer.transform.childCount);
+                BaseManager<Info.Galneno.Sumo.Result>.Instance.StartScene(height, sumoContainer.transform.childCount);
 
                 state = State.RESULT;
             }
         }
         else if(state == State.CONTINUE_POPUP) {
             // continueFlag is set by ContinuePopup after a rewarded ad finishes with a reward.
-            if(AllSpeepCheck() && continueFlag) {
+            if(AllSleepCheck() && continueFlag) {
                 continueFlag = false;
                 state = State.GAME_PLAY;
                 NextSumo();
@@ -332,7 +332,7 @@ public class MainManager : BaseManager<MainManager> {
     /// <summary>
     /// Returns true when no body is awake, including when the container is empty.
     /// </summary>
-    bool AllSpeepCheck () {
+    bool AllSleepCheck () {
         foreach(Transform child in sumoContainer.transform) {
             if(!child.GetComponent<Rigidbody2D>().IsSleeping()) {
                 return false;
@@ -391,7 +391,7 @@ public class MainManager : BaseManager<MainManager> {
 
         //result
 
-        BaseManager<Info.Galneno.Sumo.Result>.Instance.StartScene(heigt, sumoContainer.transform.childCount - 1);
+        BaseManager<Info.Galneno.Sumo.Result>.Instance.StartScene(height, sumoContainer.transform.childCount - 1);
     }
 
     public void OnRotateBtn () {

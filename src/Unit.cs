@@ -79,7 +79,7 @@ public class Unit : MonoBehaviour {
 
         }
         else if(state == State.STATE2) {
-            //check speep
+            //check sleep
             if(GetComponent<Rigidbody2D>().IsSleeping()) {
                 state = State.STATE3;
             }
