@@ -44,7 +44,7 @@ public class Unit : MonoBehaviour {
 
         // This puts the collider's top-center at the pointer, then 0.9 units lower.
         res += (Vector3)offset;
-        res.y = res.y -= 0.9f;
+        res.y -= 0.9f;
         transform.position = res;
     }
 
