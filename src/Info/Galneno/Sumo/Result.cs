@@ -60,10 +60,8 @@ namespace Info.Galneno.Sumo {
             // The value is truncated. For example, 3.5 m × 7 pieces = 24.5 gives 24.
             score = (int)(height * sumoNum);
 
-            var id = string.Empty;
-            id = "YOUR_LEADERBOARD_ID";
             // The report is asynchronous, and its result is only logged.
-            Social.ReportScore(score, id, (success) => {
+            Social.ReportScore(score, GPGSIds.leaderboard_highscore, (success) => {
                 print("ソーシャルスコア登録 " + success);
             });
 
